@@ -231,12 +231,9 @@ public class NewPlayerPrefsManager
         PlayerPrefs.Save();
     }
 
-    /// <summary>
-    /// The file is written here, but adVideoCache keeps its old value, so GetNewAdVideoInfo still
-    /// returns the earlier object.
-    /// </summary>
     public void SetNewAdVideoInfo(AdVideoInfo saveAdVideoInfo)
     {
+        adVideoCache = saveAdVideoInfo;
         ES2.Save<AdVideoInfo>(saveAdVideoInfo, adinfoName);
         PlayerPrefs.Save();
     }

@@ -97,10 +97,9 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		userInfoDic[CountryType.Korean] = korInfo;
 		userInfoDic[CountryType.English] = engInfo;
 		userInfoDic[CountryType.Japanese] = jpaInfo;
-		// Add throws if the key is already present, so this assumes the dictionary holds no
-		// Chinese entries yet.
-		userInfoDic.Add(CountryType.SimpleChniese, newSclInfo);
-		userInfoDic.Add(CountryType.TraditionalChniese, newTclInfo);
+		// The dictionary always holds the Chinese entries already, so they are replaced, not added.
+		userInfoDic[CountryType.SimpleChniese] = newSclInfo;
+		userInfoDic[CountryType.TraditionalChniese] = newTclInfo;
 
 		SaveUserInfo(userInfoDic);
 	}
