@@ -1,0 +1,5 @@
+public enum ButtonType {
+	Locked,
+	Challanging,
+	Cleard
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A screen that the back key reaches through BackKeyManager.
+/// </summary>
+public interface IBackable {
+	void OnBack();
+}

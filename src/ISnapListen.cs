@@ -1,0 +1,6 @@
+/// <summary>
+/// Told by SnapScrollView the page index it moved to.
+/// </summary>
+public interface ISnapListen {
+	void OnListen(int idx);
+}

@@ -1,0 +1,7 @@
+public enum PopupType {
+	SettingTuto,
+	TutorialPopup,
+	CreditPopup,
+	CollectPopup,
+	CoinAdPopup
+}

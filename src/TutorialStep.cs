@@ -1,0 +1,4 @@
+public enum TutorialStep {
+	None,
+	Done
+}
