@@ -43,7 +43,9 @@ public static class Program {
 	// A new run of the app: fresh engine state and statics, the managers, then the SelectStage scene.
 	public static void Launch() {
 		Engine.Clear(true);
-		typeof(GlobalValue).TypeInitializer.Invoke(null, null);
+		// Statics start as the game declares them in a new run.
+		GlobalValue.isFirstStartApp = true;
+		GlobalValue.isFirstAccess = true;
 		string[] collectFields = { "collectKor", "collectEng", "collectJpa", "collectSCN", "collectTCN" };
 		string[] mapFields = { "stageKor", "stageEng", "stageJpa", "stageScn", "stageTcn" };
 		var collecting = Make<CollectingManager>("CollectingManager", null);
