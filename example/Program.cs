@@ -19,7 +19,7 @@ public static class Program {
 		new[] { "바다로", "EAT", "こころ", "大学生", "大學生" },
 		new[] { "사랑해", "ATE", "そらへ", "图书馆", "圖書館" }
 	};
-	public static string scene;
+	static string scene;
 
 	public static void Main(string[] args) {
 		Run(args, Console.In);
@@ -188,7 +188,7 @@ public static class Program {
 		}
 	}
 
-	public static void Print() {
+	static void Print() {
 		Console.WriteLine("[" + scene + "]");
 		foreach (GameObject root in Engine.Roots()) Print(root, false);
 	}
