@@ -54,8 +54,8 @@ public class NewPlayerPrefsManager
 
 
     /// <summary>
-    /// Each block runs only when its file is absent, so the cache for a file that already exists
-    /// stays unset after this call.
+    /// Each block runs only when its file is absent; if a file already existed, the caches are then
+    /// read from the files.
     /// </summary>
     void MigratePlayerPrefs()
     {
@@ -101,6 +101,9 @@ public class NewPlayerPrefsManager
         // next run migrates again.
         ES2.Save<bool>(true, "migrateDone");
         PlayerPrefs.Save();
+
+        if (userDicCache == null || collectDicCache == null || adVideoCache == null)
+            LoadCaches();
     }
 
     /// <summary>

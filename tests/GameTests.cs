@@ -308,6 +308,10 @@ public class GameTests : IDisposable {
 		Program.Launch();
 		Assert.Equal(421, Prefs.GetCoin());
 		Assert.True(Prefs.IsAlreadyWord("CAT"));
+		File.Delete(Path.Combine(dir, "adInfoName.txt"));
+		Program.Launch();
+		Assert.Equal(421, Prefs.GetCoin());
+		Assert.True(Prefs.IsAlreadyWord("CAT"));
 	}
 
 	[Fact]
