@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -116,6 +117,8 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		DeleteByFilePath(userInfoFilePath);
 		DeleteByFilePath(collectingFilePath);
 		DeleteByFilePath(adInfoFilePath);
+		userInfoDicCache = null;
+		collectingDicCache = null;
 
 		PlayerPrefs.DeleteAll();
 	}
@@ -550,12 +553,11 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		try
 		{
 			BinaryFormatter bf = new BinaryFormatter();
-			// The stream is closed only on success; a failed Deserialize leaves it to be closed by
-			// the garbage collector.
-			FileStream stream = new FileStream(filePath, FileMode.Open);
-			T t = (T)bf.Deserialize(stream);
-			stream.Close();
-			return t;
+			using (FileStream stream = new FileStream(filePath, FileMode.Open))
+			{
+				T t = (T)bf.Deserialize(stream);
+				return t;
+			}
 		}
 		catch
 		{
@@ -648,25 +650,25 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public void SetCoinAdDateTime(System.DateTime dateTime)
     {
-		// The date is stored with the current culture's format, and the getter parses it back with
-		// that same culture.
-		EncryptedPlayerPrefs.SetString("coinAdTime", dateTime.ToString());
+		// The date is stored in the invariant culture's format, so a change of device language
+		// does not break the parse.
+		EncryptedPlayerPrefs.SetString("coinAdTime", dateTime.ToString(CultureInfo.InvariantCulture));
     }
 
 	public System.DateTime GetCoinAdDateTime()
     {
 		// With no stored value, the current time is returned.
-		return System.DateTime.Parse(EncryptedPlayerPrefs.GetString("coinAdTime", System.DateTime.Now.ToString()));
+		return System.DateTime.Parse(EncryptedPlayerPrefs.GetString("coinAdTime", System.DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
     }
 
 	public void SetIntersitialDateTime(System.DateTime dateTime)
     {
-		EncryptedPlayerPrefs.SetString("intersitialTime", dateTime.ToString());
+		EncryptedPlayerPrefs.SetString("intersitialTime", dateTime.ToString(CultureInfo.InvariantCulture));
 	}
 
 	public System.DateTime GetIntersitialDateTime()
     {
-		return System.DateTime.Parse(EncryptedPlayerPrefs.GetString("intersitialTime", System.DateTime.Now.ToString()));
+		return System.DateTime.Parse(EncryptedPlayerPrefs.GetString("intersitialTime", System.DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
 	}
 
 	public bool GetIsRemovedAd()

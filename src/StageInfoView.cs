@@ -47,7 +47,7 @@ public class StageInfoView : MonoBehaviour {
 
 		// Finishes any running scale tween so quick page changes do not leave the label half
 		// scaled.
-		bigText.DOComplete();
+		bigText.transform.DOComplete();
 		// Stage indices 10 and up are shown as "big" stages counting again from 1, so index 10
 		// reads as stage 1.
 		if(stageIdx >= 10) {

@@ -222,6 +222,7 @@ public class GameTests : IDisposable {
 		Assert.Equal(200, Prefs.GetUserInfoDic()[CountryType.Korean].coin);
 		Prefs.DeleteAllData();
 		Assert.False(File.Exists(Path.Combine(dir, "userInfo.bin")));
+		Assert.Equal(200, Prefs.GetCoin());
 	}
 
 	[Fact]
