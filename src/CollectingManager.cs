@@ -17,7 +17,7 @@ public class CollectingManager : Singleton<CollectingManager>
     void Awake()
     {
         // Only the registered instance survives, so scene reloads never build a second dictionary.
-        if (Singleton<CollectingManager>.Instance != this)
+        if (CollectingManager.Instance != this)
         {
             Destroy(this.gameObject);
             return;

@@ -77,15 +77,15 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		var engLsl = tempEngInfo.lastSL;
 		// A stored stage beyond this language's stage count is pulled back to the count itself,
 		// level 0, so the saved position stays within the map.
-		if(Singleton<StageMapManager>.Instance.IsOverThanMyCountry(CountryType.English, tempEngInfo.lastSL.stageIdx))
-			engLsl = new StageLevel(Singleton<StageMapManager>.Instance.GetStageCnt(CountryType.English), 0);
+		if(StageMapManager.Instance.IsOverThanMyCountry(CountryType.English, tempEngInfo.lastSL.stageIdx))
+			engLsl = new StageLevel(StageMapManager.Instance.GetStageCnt(CountryType.English), 0);
 		engInfo.InitUserInfo(tempEngInfo.coin, engLsl, tempEngInfo.hintInfo, tempEngInfo.isAllClear);
 
 		var tempJpaInfo = userInfoDic[CountryType.Japanese];
 		var jpaInfo = new UserInfo();
 		var jpaLsl = tempJpaInfo.lastSL;
-		if (Singleton<StageMapManager>.Instance.IsOverThanMyCountry(CountryType.Japanese, tempJpaInfo.lastSL.stageIdx))
-			jpaLsl = new StageLevel(Singleton<StageMapManager>.Instance.GetStageCnt(CountryType.Japanese), 0);
+		if (StageMapManager.Instance.IsOverThanMyCountry(CountryType.Japanese, tempJpaInfo.lastSL.stageIdx))
+			jpaLsl = new StageLevel(StageMapManager.Instance.GetStageCnt(CountryType.Japanese), 0);
 		var scnInfo = new UserInfo();
 		jpaInfo.InitUserInfo(tempJpaInfo.coin, jpaLsl, tempJpaInfo.hintInfo, tempJpaInfo.isAllClear);
 
@@ -161,7 +161,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public void SetCoin(int coin)
 	{
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var userDic = GetUserInfoDic();
 		userDic[ct].coin = coin;
 		SaveUserInfo(userDic);
@@ -169,7 +169,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public void SetLastStageLevel(int lastStage, int lastLevel)
 	{
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var userDic = GetUserInfoDic();
 		StageLevel updateField = new StageLevel(lastStage, lastLevel);
 		userDic[ct].lastSL = updateField;
@@ -184,11 +184,11 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 	public void SetAllClearLevel(int lastStage = -1, int lastLevel = -1)
     {
 		var userDic = GetUserInfoDic();
-		var stageKorCount = Singleton<StageMapManager>.Instance.stageKor.Length;
-		var stageEngCount = Singleton<StageMapManager>.Instance.stageEng.Length;
-		var kokJpaCount= Singleton<StageMapManager>.Instance.stageJpa.Length;
-		var kokSclCount = Singleton<StageMapManager>.Instance.stageScn.Length;
-		var kokTclCount = Singleton<StageMapManager>.Instance.stageTcn.Length;
+		var stageKorCount = StageMapManager.Instance.stageKor.Length;
+		var stageEngCount = StageMapManager.Instance.stageEng.Length;
+		var kokJpaCount= StageMapManager.Instance.stageJpa.Length;
+		var kokSclCount = StageMapManager.Instance.stageScn.Length;
+		var kokTclCount = StageMapManager.Instance.stageTcn.Length;
 
 		// A lastLevel of -1 means level 0.
 		var currLevel = lastLevel == -1 ? 0 : lastLevel;
@@ -218,7 +218,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 	/// </summary>
 	public void SetHint(int ansCnt, int idx, int add)
 	{
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var userDic = GetUserInfoDic();
 		var hInfo = userDic[ct].hintInfo;
 		if (hInfo == null || hInfo.Length == 0)
@@ -236,7 +236,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public void ClearHint()
     {
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var userDic = GetUserInfoDic();
 
 		userDic[ct].hintInfo = new int[] { };
@@ -245,7 +245,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public void SetAllClear(bool isAllClear)
 	{
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var userDic = GetUserInfoDic();
 		userDic[ct].isAllClear = isAllClear;
 		SaveUserInfo(userDic);
@@ -364,14 +364,14 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public List<Category> GetCollecting()
 	{
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var collectDic = GetCollectingDic();
 		return collectDic[ct];
 	}
 
 	public void SetCollecting(string newWord)
 	{
-		var ct = Singleton<CountryManager>.Instance.currCountryType;
+		var ct = CountryManager.Instance.currCountryType;
 		var collectingDic = GetCollectingDic();
 		// If no category name matches, the word is not stored, yet the dictionary is still saved.
 		var currCategoryName = CollectingManager.Instance.FindCategory(newWord);
