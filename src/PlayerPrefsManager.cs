@@ -186,9 +186,9 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		var userDic = GetUserInfoDic();
 		var stageKorCount = StageMapManager.Instance.stageKor.Length;
 		var stageEngCount = StageMapManager.Instance.stageEng.Length;
-		var kokJpaCount= StageMapManager.Instance.stageJpa.Length;
-		var kokSclCount = StageMapManager.Instance.stageScn.Length;
-		var kokTclCount = StageMapManager.Instance.stageTcn.Length;
+		var stageJpaCount = StageMapManager.Instance.stageJpa.Length;
+		var stageScnCount = StageMapManager.Instance.stageScn.Length;
+		var stageTcnCount = StageMapManager.Instance.stageTcn.Length;
 
 		// A lastLevel of -1 means level 0.
 		var currLevel = lastLevel == -1 ? 0 : lastLevel;
@@ -197,17 +197,17 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		{
 			userDic[CountryType.Korean].lastSL = new StageLevel(stageKorCount, currLevel);
 			userDic[CountryType.English].lastSL = new StageLevel(stageEngCount, currLevel);
-			userDic[CountryType.Japanese].lastSL = new StageLevel(kokJpaCount, currLevel);
-			userDic[CountryType.SimpleChniese].lastSL = new StageLevel(kokSclCount, currLevel);
-			userDic[CountryType.TraditionalChniese].lastSL = new StageLevel(kokTclCount, currLevel);
+			userDic[CountryType.Japanese].lastSL = new StageLevel(stageJpaCount, currLevel);
+			userDic[CountryType.SimpleChniese].lastSL = new StageLevel(stageScnCount, currLevel);
+			userDic[CountryType.TraditionalChniese].lastSL = new StageLevel(stageTcnCount, currLevel);
 		}
 		else
         {
 			userDic[CountryType.Korean].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, stageKorCount), currLevel);
 			userDic[CountryType.English].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, stageEngCount), currLevel);
-			userDic[CountryType.Japanese].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, kokJpaCount), currLevel);
-			userDic[CountryType.SimpleChniese].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, kokSclCount), currLevel);
-			userDic[CountryType.TraditionalChniese].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, kokTclCount), currLevel);
+			userDic[CountryType.Japanese].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, stageJpaCount), currLevel);
+			userDic[CountryType.SimpleChniese].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, stageScnCount), currLevel);
+			userDic[CountryType.TraditionalChniese].lastSL = new StageLevel(Mathf.Clamp(lastStage, 0, stageTcnCount), currLevel);
 		}
 		SaveUserInfo(userDic);
     }
@@ -281,13 +281,13 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 		// A missing file gets the fresh defaults written to disk and returned; an unreadable file
 		// returns ErrorReturnDic, which is not written back.
-		var dd = BinaryDeserialize<Dictionary<CountryType, UserInfo>>(this.userInfoFilePath
+		var userInfoDic = BinaryDeserialize<Dictionary<CountryType, UserInfo>>(this.userInfoFilePath
 			, InitUserInfoDic(), ErrorReturnDic());
 		// Entries for languages added to CountryType after the file was saved are filled in with
 		// the starting values of 200 coins at stage 0.
-		CheckAllUserInfo(dd);
-		userInfoDicCache = dd;
-		return dd;
+		CheckAllUserInfo(userInfoDic);
+		userInfoDicCache = userInfoDic;
+		return userInfoDic;
 	}
 
 	/// <summary>
