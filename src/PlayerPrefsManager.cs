@@ -86,7 +86,6 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 		var jpaLsl = tempJpaInfo.lastSL;
 		if (StageMapManager.Instance.IsOverThanMyCountry(CountryType.Japanese, tempJpaInfo.lastSL.stageIdx))
 			jpaLsl = new StageLevel(StageMapManager.Instance.GetStageCnt(CountryType.Japanese), 0);
-		var scnInfo = new UserInfo();
 		jpaInfo.InitUserInfo(tempJpaInfo.coin, jpaLsl, tempJpaInfo.hintInfo, tempJpaInfo.isAllClear);
 
 		var newSclInfo = new UserInfo();
@@ -645,7 +644,7 @@ public class PlayerPrefsManager : Singleton<PlayerPrefsManager>
 
 	public int GetVisitedSelectLevel()
     {
-		return EncryptedPlayerPrefs.GetInt("canShowCoinAdPopup", (int)0);
+		return EncryptedPlayerPrefs.GetInt("canShowCoinAdPopup", 0);
     }
 
 	public void SetCoinAdDateTime(System.DateTime dateTime)
