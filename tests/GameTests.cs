@@ -5,7 +5,7 @@ using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using Xunit;
 
-// One test a job of shared/design.md, run through the start's own scenes, then the rules they rest on.
+// Each use of the game first, run through the start's own scenes, then the rules it rests on.
 // The engine stand-in is static: the tests run one at a time, each with its own save folder.
 public class GameTests : IDisposable {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "wordtower-" + Guid.NewGuid());
@@ -48,7 +48,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job01_StageScreenOpensOnTheSavedStage() {
+	public void StageScreenOpensOnTheSavedStage() {
 		Application.systemLanguage = SystemLanguage.Korean;
 		Program.Launch();
 		Prefs.SetLastStageLevel(1, 2);
@@ -69,7 +69,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job02_BrowsingStagesShowsTitleAndProgress() {
+	public void BrowsingStagesShowsTitleAndProgress() {
 		string[] screens = Run("stage 1\nstage 10");
 		Assert.Contains("StageName: Stage 2\n  StageProgress: <color=white>0</color><color=#e0b8ff>/4</color>", screens[1]);
 		Assert.DoesNotContain("Big:", screens[1]);
@@ -92,7 +92,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job03_StartIsRefusedPastTheSavedProgressElseTheLevelScreenOpens() {
+	public void StartIsRefusedPastTheSavedProgressElseTheLevelScreenOpens() {
 		string[] screens = Run("stage 1\nstart\nstage 0\nstart");
 		Assert.Contains("LastStage is lower than currStageIdx", screens[2]);
 		Assert.Contains("[SelectStage]", screens[2]);
@@ -110,7 +110,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job04_LevelScreenShowsTheTowerScrolledToTheCurrentLevelWithDriftingClouds() {
+	public void LevelScreenShowsTheTowerScrolledToTheCurrentLevelWithDriftingClouds() {
 		Program.Launch();
 		Prefs.SetLastStageLevel(0, 1);
 		string[] screens = Run("start\nwait 1");
@@ -148,7 +148,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job05_PickingALevelAsksForInGameButALockedButtonDoesNothing() {
+	public void PickingALevelAsksForInGameButALockedButtonDoesNothing() {
 		Program.Launch();
 		Prefs.SetLastStageLevel(0, 1);
 		string[] screens = Run("start\nlevel 2\nlevel 0");
@@ -158,7 +158,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job06_BackGoesFromTheLevelScreenToTheStageScreenAndThenQuits() {
+	public void BackGoesFromTheLevelScreenToTheStageScreenAndThenQuits() {
 		string[] screens = Run("start\nback\nback\nstage 1");
 		Assert.Contains("[SelectLevel]", screens[1]);
 		Assert.Contains("[SelectStage]", screens[2]);
@@ -167,7 +167,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job07_HelpShowsTheTutorialInTheCurrentLanguageWithOneAnimationAPage() {
+	public void HelpShowsTheTutorialInTheCurrentLanguageWithOneAnimationAPage() {
 		Application.systemLanguage = SystemLanguage.Korean;
 		string[] screens = Run("help\npage 2");
 		Assert.Contains("popup: TutorialPopup\n  Page1 animates Korean\n  Desc: 글자를 이어서 단어를 만드세요.\n  Letter1: 나", screens[1]);
@@ -176,14 +176,14 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job08_CreditAndCollectPopupsOpen() {
+	public void CreditAndCollectPopupsOpen() {
 		string[] screens = Run("credit\ncollect");
 		Assert.Contains("popup: CreditPopup", screens[1]);
 		Assert.Contains("popup: CollectPopup", screens[2]);
 	}
 
 	[Fact]
-	public void Job09_SoundOffIsAppliedAtOnceAndAtTheNextStart() {
+	public void SoundOffIsAppliedAtOnceAndAtTheNextStart() {
 		Assert.Contains("[Sound] muted", Run("sound off")[1]);
 		string[] screens = Run("help");
 		Assert.Contains("SoundToggle: off", screens[0]);
@@ -192,7 +192,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job10_CollectionListsAreParsedAndCollected() {
+	public void CollectionListsAreParsedAndCollected() {
 		Program.Launch();
 		CollectingManager collecting = CollectingManager.Instance;
 		Assert.Equal("どうぶつ", collecting.collectDic[CountryType.Japanese][0].name);
@@ -208,7 +208,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job11_ProgressIsSavedPerLanguageAndDeleted() {
+	public void ProgressIsSavedPerLanguageAndDeleted() {
 		Program.Launch();
 		Prefs.SetCoin(350);
 		Prefs.SetLastStageLevel(1, 2);
@@ -253,7 +253,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job12_SettingsAreSavedAndTheSavedCountryWins() {
+	public void SettingsAreSavedAndTheSavedCountryWins() {
 		Program.Launch();
 		Assert.False(Prefs.GetIsRemovedAd());
 		Assert.False(Prefs.GetIsEnteredStage(0));
@@ -285,7 +285,7 @@ public class GameTests : IDisposable {
 	[Theory]
 	[InlineData(RuntimePlatform.Android)]
 	[InlineData(RuntimePlatform.IPhonePlayer)]
-	public void Job13_AdVideoInfoIsSavedAndReadBack(RuntimePlatform platform) {
+	public void AdVideoInfoIsSavedAndReadBack(RuntimePlatform platform) {
 		Application.platform = platform;
 		Program.Launch();
 		Assert.Equal(0, Prefs.GetAdVideoInfo().todayAdCount);
@@ -296,7 +296,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job14_IPhoneMigratesToES2FilesThenLoadsThem() {
+	public void IPhoneMigratesToES2FilesThenLoadsThem() {
 		Program.Launch();
 		Prefs.SetCoin(420);
 		Prefs.SetCollecting("CAT");
@@ -345,7 +345,7 @@ public class GameTests : IDisposable {
 	}
 
 	[Fact]
-	public void Job15_LosingFocusOrQuittingSchedulesRemindersAndFocusCancelsThem() {
+	public void LosingFocusOrQuittingSchedulesRemindersAndFocusCancelsThem() {
 		string[] screens = Run("focus off\nfocus on");
 		Assert.Contains("[Notification] reminder at", screens[1]);
 		Assert.Contains("[Notification] cancel 1 pending", screens[2]);
